@@ -15,7 +15,7 @@ public class MainGame : MonoBehaviour {
     public Transform m_compBg;
     public Transform m_cityBg;
     public FailView m_fialView;
-    public ResultView m_resultView;
+    public WinView m_resultView;
     public CameraFlow m_cameraflow;
     public Transform m_player;
     public List<ComPlayerLogoView> m_comPlayerLogoView;
@@ -395,8 +395,8 @@ public class MainGame : MonoBehaviour {
     /// <summary>
     /// For each running rival that is off screen, this pins a marker 100 pixels inside the matching
     /// edge or corner. Rivals that are on screen or not running have their markers hidden. Screen y
-    /// grows upward, so a rival below the screen (y &lt; 0) gets its marker near local y = m_height
-    /// - 100, after the offset is applied.
+    /// grows upward, so a rival below the screen (y &lt; 0) gets its marker near local y = 100, after
+    /// the offset is applied.
     /// </summary>
     void FixedUpdate() {
         if (m_isRun) {
@@ -411,9 +411,9 @@ public class MainGame : MonoBehaviour {
                 if (pos.x < 0) {
                     m_comPlayerLogoView[i].gameObject.SetActive(true);
                     if (pos.y < 0) {
-                        m_comPlayerLogoView[i].transform.localPosition = new Vector3(100, m_height - 100, 0) + m_offset;
-                    } else if (pos.y > m_height) {
                         m_comPlayerLogoView[i].transform.localPosition = new Vector3(100, 100, 0) + m_offset;
+                    } else if (pos.y > m_height) {
+                        m_comPlayerLogoView[i].transform.localPosition = new Vector3(100, m_height - 100, 0) + m_offset;
                     } else {
                         m_comPlayerLogoView[i].transform.localPosition = new Vector3(100, pos.y, 0) + m_offset;
                     }
@@ -421,9 +421,9 @@ public class MainGame : MonoBehaviour {
                 } else if (pos.x > m_width) {
                     m_comPlayerLogoView[i].gameObject.SetActive(true);
                     if (pos.y < 0) {
-                        m_comPlayerLogoView[i].transform.localPosition = new Vector3(m_width - 100, m_height - 100, 0) + m_offset;
-                    } else if (pos.y > m_height) {
                         m_comPlayerLogoView[i].transform.localPosition = new Vector3(m_width - 100, 100, 0) + m_offset;
+                    } else if (pos.y > m_height) {
+                        m_comPlayerLogoView[i].transform.localPosition = new Vector3(m_width - 100, m_height - 100, 0) + m_offset;
                     } else {
                         m_comPlayerLogoView[i].transform.localPosition = new Vector3(m_width - 100, pos.y, 0) + m_offset;
                     }

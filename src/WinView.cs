@@ -4,7 +4,7 @@ using DG.Tweening;
 
 
 /// <summary>
-/// A victory screen whose methods have no body yet.
+/// The victory screen, shown when a round ends by time.
 /// </summary>
 public class WinView : MonoBehaviour
 {
@@ -17,7 +17,7 @@ public class WinView : MonoBehaviour
 
     public void show()
     {
-
+        this.gameObject.SetActive(true);
     }
     // Update is called once per frame
     void Update()

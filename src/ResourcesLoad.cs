@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ResourcesLoad {
+    public static Object Load(string path) {
+        return Resources.Load(path);
+    }
+
+    public static T Load<T>(string path) where T : Object {
+        return Resources.Load<T>(path);
+    }
+}

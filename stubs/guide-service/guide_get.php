@@ -1,1 +1,1 @@
-{"onoff": 1, "plat": "vivo", "url": "http://127.0.0.1/guide", "name": "guide", "message": "guide service stand-in"}
+{"onoff": 1, "plat": "vivo", "url": "", "name": "guide", "message": "guide service stand-in"}

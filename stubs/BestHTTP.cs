@@ -29,14 +29,13 @@ namespace BestHTTP
 
         readonly List<KeyValuePair<string, string>> m_headers = new List<KeyValuePair<string, string>>();
         readonly OnRequestFinishedDelegate m_callback;
-
-        public Uri Uri { get; }
-        public HTTPMethods MethodType { get; }
+        readonly Uri m_uri;
+        readonly HTTPMethods m_method;
 
         public HTTPRequest(Uri uri, HTTPMethods methodType, OnRequestFinishedDelegate callback)
         {
-            Uri = uri;
-            MethodType = methodType;
+            m_uri = uri;
+            m_method = methodType;
             m_callback = callback;
         }
 
@@ -51,8 +50,8 @@ namespace BestHTTP
         public HTTPRequest Send()
         {
             string baseUrl = Environment.GetEnvironmentVariable("BESTHTTP_BASE_URL");
-            Uri target = string.IsNullOrEmpty(baseUrl) ? Uri : new Uri(new Uri(baseUrl), Uri.PathAndQuery);
-            HttpRequestMessage message = new HttpRequestMessage(MethodType == HTTPMethods.Get ? HttpMethod.Get : HttpMethod.Post, target);
+            Uri target = string.IsNullOrEmpty(baseUrl) ? m_uri : new Uri(new Uri(baseUrl), m_uri.PathAndQuery);
+            HttpRequestMessage message = new HttpRequestMessage(m_method == HTTPMethods.Get ? HttpMethod.Get : HttpMethod.Post, target);
             foreach (KeyValuePair<string, string> h in m_headers)
             {
                 if (!message.Headers.TryAddWithoutValidation(h.Key, h.Value))

@@ -87,9 +87,9 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         /// <summary>The clip that was last faded in.</summary>
-        public string playing { get; private set; }
+        internal string m_playing;
 
-        public void CrossFade(string animation) => playing = animation;
+        public void CrossFade(string animation) => m_playing = animation;
     }
 
     public class Canvas : Behaviour

@@ -26,7 +26,7 @@ public static class Program
             }
             catch (Exception e)
             {
-                Console.WriteLine("Error: " + e);
+                Console.WriteLine("Error: " + e.Message);
             }
         }
     }

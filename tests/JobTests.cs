@@ -110,21 +110,23 @@ public class JobTests
     public void TouchingABystanderRecruitsIt()
     {
         MainGame game = Play.Started();
+        game.m_catchNum[0] = 4;
         ComputerView bystander = Play.Bystander();
         Play.Touch(bystander, Play.PlayerPos);
 
         Assert.Equal("Role", bystander.tag);
         Assert.Same(game.m_player, bystander.m_flowObj);
         Assert.Equal("Objs/role/Texture/renuv01", bystander.m_viewObj.GetComponent<SkinnedMeshRenderer>().material.mainTexture.name);
-        Assert.Equal(2, game.m_catchNum[0]);
-        Assert.Equal("2", game.m_player.GetComponent<PlayerView>().m_numtext.text);
+        Assert.Equal(5, game.m_catchNum[0]);
+        Assert.Equal("5", game.m_player.GetComponent<PlayerView>().m_numtext.text);
         Assert.Equal("Player", game.m_topName1.text);
-        Assert.Equal("x2", game.m_topNum1.text);
+        Assert.Equal("x5", game.m_topNum1.text);
         Assert.True(game.m_player.GetComponent<PlayerView>().m_Crown.activeSelf);
 
         // A rival's recruit shows on its off-screen marker.
         PlayerView rival = Play.Rival(3);
         Play.Park(rival, new Vector3(20, 0, 200));
+        game.m_catchNum[3] = 1;
         Play.Touch(Play.Bystander(1), rival.transform.position);
         Assert.Equal(2, game.m_catchNum[3]);
         Assert.Equal("2", game.m_comPlayerLogoView[2].m_num.text);
@@ -136,6 +138,7 @@ public class JobTests
         MainGame game = Play.Started();
         PlayerView rival = Play.Rival(1);
         Play.Park(rival, new Vector3(20, 0, 200));
+        game.m_catchNum[1] = 1;
         ComputerView member = Play.Bystander();
         Play.Touch(member, rival.transform.position);
         Assert.Equal(2, game.m_catchNum[1]);

@@ -43,7 +43,9 @@ static class Play
 
     public static PlayerView Rival(int slot) => MainGame.m_MainGame.m_computerplayer[slot - 1].GetComponent<PlayerView>();
 
-    public static ComputerView Bystander(int n = 0) => MainGame.m_MainGame.m_compBg.GetChild(n).GetComponent<ComputerView>();
+    /// <summary>The nth bystander that no crowd has taken yet.</summary>
+    public static ComputerView Bystander(int n = 0) =>
+        MainGame.m_MainGame.m_compBg.GetComponentsInChildren<ComputerView>().Where(c => c.tag == "Computer").ElementAt(n);
 
     /// <summary>Stops a runner and puts it somewhere, off its path.</summary>
     public static void Park(PlayerView runner, Vector3 pos)

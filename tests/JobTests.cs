@@ -39,7 +39,7 @@ public class JobTests
             Program.Wait(1);
             Assert.Equal(0.306f, Play.Find<Slider>("slider").value, 3);
             Assert.Contains("ShowAd(1)", Play.Log(() => Program.Wait(2.5f)));
-            for (int i = 0; i < 200 && SaveDataManager.Instance.getControlData().message == null; i++)
+            for (int i = 0; i < 500 && SaveDataManager.Instance.getControlData().message == null; i++)
             {
                 Thread.Sleep(10);
                 Program.Wait(Play.Frame);

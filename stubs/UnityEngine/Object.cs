@@ -145,8 +145,6 @@ namespace UnityEngine
         internal bool m_live = true;
         internal readonly List<Component> m_components = new List<Component>();
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;

@@ -119,9 +119,9 @@ public static class Program
             {
                 Console.WriteLine(path + ": " + slider.value.ToString("F2", CultureInfo.InvariantCulture));
             }
-            else if (c is ComPlayerLogoView)
+            else if (c is ComPlayerLogoView logo)
             {
-                Console.WriteLine(path + " at " + c.transform.localPosition);
+                Console.WriteLine(path + " at " + c.transform.localPosition + ", arrow " + logo.m_rota.localRotation.eulerAngles.z.ToString("0"));
             }
             else if (c is MeshRenderer r && r.material.name == "Sharder/toushi")
             {

@@ -406,7 +406,7 @@ public class MainGame : MonoBehaviour {
                     continue;
                 }
                 Vector3 pos = Camera.main.WorldToScreenPoint(m_computerplayer[i].position);
-                Vector3 jdtextpos = pos + m_offset;
+                Vector3 jdtextpos = new Vector3(pos.x + m_offset.x, 0, pos.y + m_offset.y);
 
                 if (pos.x < 0) {
                     m_comPlayerLogoView[i].gameObject.SetActive(true);

@@ -234,6 +234,9 @@ public class JobTests
         Assert.Equal(100 + game.m_offset.x, game.m_comPlayerLogoView[2].transform.localPosition.x);
         Assert.All(game.m_comPlayerLogoView.Take(3), m => Assert.True(m.gameObject.activeSelf));
         Assert.False(game.m_comPlayerLogoView[3].gameObject.activeSelf);
+        // Arrows turn counter-clockwise from up towards their rival, 30 across and 48 down, 52 up.
+        Assert.Equal(148f, game.m_comPlayerLogoView[0].m_rota.localRotation.eulerAngles.z, 1f);
+        Assert.Equal(330f, game.m_comPlayerLogoView[1].m_rota.localRotation.eulerAngles.z, 1f);
     }
 
     [Fact]

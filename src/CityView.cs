@@ -128,9 +128,9 @@ public class CityView : MonoBehaviour {
 
 	public void addRole(){
 		
-		// Random.value can return 1.0, which would make the index equal to Count and throw; an
-		// empty m_InitPos also throws.
-		int tmpInd = (int)(UnityEngine.Random.value * m_InitPos.Count);
+		// Random.value can return 1.0, so the index wraps to stay below Count; an empty m_InitPos
+		// throws.
+		int tmpInd = (int)(UnityEngine.Random.value * m_InitPos.Count) % m_InitPos.Count;
 		AStarNode tmpAStarNode = m_InitPos [tmpInd];
 		// The spawn cell is removed from m_EmpPos but stays in m_InitPos, so later spawns can
 		// reuse it.
@@ -155,7 +155,7 @@ public class CityView : MonoBehaviour {
 		yield return null;
 
 		int tmpMax = m_EmpPos.Count;
-		int tmpInd = (int)(UnityEngine.Random.value * tmpMax);
+		int tmpInd = (int)(UnityEngine.Random.value * tmpMax) % tmpMax;
 		AStarNode tmpAStarNode = m_EmpPos [tmpInd];
 		List<AStarNode> tmpList = m_AStarController.PeopleGoToWithNode(new Vector3(0,0,0) , tmpAStarNode.pos);
 
@@ -170,9 +170,8 @@ public class CityView : MonoBehaviour {
 		List<AStarNode> runPath = null;
 										 
 		int tmpMax = m_EmpPos.Count;
-		// As in addRole, Random.value of 1.0 or an empty m_EmpPos gives an index that is out of
-		// range.
-		int tmpInd = (int)(UnityEngine.Random.value * tmpMax);
+		// As in addRole, the index wraps when Random.value is 1.0; an empty m_EmpPos throws.
+		int tmpInd = (int)(UnityEngine.Random.value * tmpMax) % tmpMax;
 		AStarNode tmpAStarNode = m_EmpPos [tmpInd];
 		runPath = m_AStarController.PeopleGoToWithNode(pos,tmpAStarNode.pos);
 

@@ -28,19 +28,19 @@ public class ComPlayerLogoView : MonoBehaviour {
 			return;
 		}
 		if(jd.x == 0 && jd.z > 0){
-			this.transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
+			m_rota.localRotation = Quaternion.Euler(new Vector3(0, 0, 0));
 			return;
 		}
 		if(jd.x == 0 && jd.z < 0){
-			this.transform.localRotation = Quaternion.Euler(new Vector3(0, 180, 0));
+			m_rota.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
 			return;
 		}
 		if(jd.z == 0 && jd.x > 0){
-			this.transform.localRotation = Quaternion.Euler(new Vector3(0, 90, 0));
+			m_rota.localRotation = Quaternion.Euler(new Vector3(0, 0, -90));
 			return;
 		}
 		if(jd.z == 0 && jd.x < 0){
-			this.transform.localRotation = Quaternion.Euler(new Vector3(0, -90, 0));
+			m_rota.localRotation = Quaternion.Euler(new Vector3(0, 0, 90));
 			return;
 		}
 		

@@ -47,10 +47,10 @@ public class LoadView : MonoBehaviour {
 				{
 				});
 			}else{
-				// Fallback load: m_IsTOver is separate from mIsLoad, so if the ad callback has
-				// already fired the scene load is requested a second time.
-				if(m_deltaTime >= 6 && !m_IsTOver){
+				// Fallback load, skipped when the ad callback has already loaded the scene.
+				if(m_deltaTime >= 6 && !m_IsTOver && !mIsLoad){
 					m_IsTOver = true;
+					mIsLoad = true;
 					Util.Singleton<SceneManager>.Instance.LoadSceneAsync("MainGame");
 				}
 			}

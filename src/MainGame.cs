@@ -176,9 +176,8 @@ public class MainGame : MonoBehaviour {
 
 
         for (int i = 0; i < m_computerplayer.Count; i++) {
-            // Random.value can return 1.0. In that case the index equals Count and goes out of
-            // range.
-            int randInd = (int)(Random.value * colorIndList.Count);
+            // Random.value can return 1.0, so the index wraps to stay below Count.
+            int randInd = (int)(Random.value * colorIndList.Count) % colorIndList.Count;
             m_computerplayer[i].GetComponent<PlayerView>().m_playerColorInd = colorIndList[randInd];
             colorIndList.Remove(colorIndList[randInd]);
             m_computerplayer[i].GetComponent<PlayerView>().changeColor(m_computerplayer[i].GetComponent<PlayerView>().m_playerColorInd);

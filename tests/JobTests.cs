@@ -227,6 +227,7 @@ public class JobTests
         Play.Rival(2).transform.position = new Vector3(30, 0, 250);
         Play.Rival(3).transform.position = new Vector3(-30, 0, 198);
         Play.Rival(4).transform.position = new Vector3(5, 0, 200);
+        Play.Rival(5).transform.position = new Vector3(Camera.main.transform.position.x, 0, 150);
         Program.Wait(Play.Frame);
         Assert.Equal(new Vector3(100, 100, 0) + game.m_offset, game.m_comPlayerLogoView[0].transform.localPosition);
         Assert.Equal(new Vector3(game.m_width - 100, game.m_height - 100, 0) + game.m_offset, game.m_comPlayerLogoView[1].transform.localPosition);
@@ -237,6 +238,9 @@ public class JobTests
         // Arrows turn counter-clockwise from up towards their rival, 30 across and 48 down, 52 up.
         Assert.Equal(148f, game.m_comPlayerLogoView[0].m_rota.localRotation.eulerAngles.z, 1f);
         Assert.Equal(330f, game.m_comPlayerLogoView[1].m_rota.localRotation.eulerAngles.z, 1f);
+        // Straight down turns the arrow, not the marker.
+        Assert.Equal(180f, game.m_comPlayerLogoView[4].m_rota.localRotation.eulerAngles.z, 1f);
+        Assert.Equal(Vector3.zero, game.m_comPlayerLogoView[4].transform.localRotation.eulerAngles);
     }
 
     [Fact]

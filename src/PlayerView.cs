@@ -169,7 +169,7 @@ public class PlayerView : MonoBehaviour
 		    return;
         }
         //角度
-		float jiao =Mathf.Atan(sv.x/sv.z)*180/3.1415927f;
+		float jiao =Mathf.Atan(sv.x/sv.z)*180/Mathf.PI;
         if (jiao<0)
                 {
                     jiao = -jiao;

@@ -136,9 +136,7 @@ public class CityView : MonoBehaviour {
 		// reuse it.
 		m_EmpPos.Remove (m_InitPos [tmpInd]);
 
-		GameObject tmpObj = null;
-
-		tmpObj = Instantiate(ResourcesLoad.Load("Prefab/computerobj_iron")) as GameObject;
+		GameObject tmpObj = Instantiate(ResourcesLoad.Load("Prefab/computerobj_iron")) as GameObject;
 
 
 		tmpObj.transform.SetParent (m_roleBg);
@@ -167,13 +165,11 @@ public class CityView : MonoBehaviour {
 	/// list freely.
 	/// </summary>
 	public List<AStarNode> getPathByPos(Vector3 pos){
-		List<AStarNode> runPath = null;
-										 
 		int tmpMax = m_EmpPos.Count;
 		// As in addRole, the index wraps when Random.value is 1.0; an empty m_EmpPos throws.
 		int tmpInd = (int)(UnityEngine.Random.value * tmpMax) % tmpMax;
 		AStarNode tmpAStarNode = m_EmpPos [tmpInd];
-		runPath = m_AStarController.PeopleGoToWithNode(pos,tmpAStarNode.pos);
+		List<AStarNode> runPath = m_AStarController.PeopleGoToWithNode(pos,tmpAStarNode.pos);
 
 		List<AStarNode> backPath = new List<AStarNode>();
 		for (int i = 0; i < runPath.Count; i++) {

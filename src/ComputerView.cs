@@ -184,8 +184,7 @@ public class ComputerView : MonoBehaviour {
 		}
 
 		if (tmpAStarNode != null) {
-			Vector3 tmpPos = this.transform.position;
-			Vector3 tmpNowNode = tmpPos - tmpAStarNode.pos;
+			Vector3 tmpNowNode = this.transform.position - tmpAStarNode.pos;
 
 			// The node counts as reached when the squared distance is 0.5 or less, about 0.71
 			// units.
@@ -223,8 +222,7 @@ public class ComputerView : MonoBehaviour {
 
 	void changeV(){
 		if (this.m_flowObj != null) {
-			Vector3 tmpCos = m_flowObj.position;
-			Vector3 tmpNowNode = tmpCos - this.transform.position;
+			Vector3 tmpNowNode = m_flowObj.position - this.transform.position;
 			setJd(tmpNowNode);
 			// Squared distances: within about 1.41 units the follower stops, and beyond 20·√3 ≈
 			// 34.6 it teleports onto the leader.

@@ -207,8 +207,7 @@ public class MainGame : MonoBehaviour {
 
     public void startRewardGame() {
         for (int i = 0; i < 5; i++) {
-            GameObject iPlayerObj = null;
-            iPlayerObj = Instantiate(ResourcesLoad.Load("Prefab/computerobj_iron")) as GameObject;
+            GameObject iPlayerObj = Instantiate(ResourcesLoad.Load("Prefab/computerobj_iron")) as GameObject;
             iPlayerObj.transform.SetParent(m_CityView.m_roleBg);
             iPlayerObj.transform.position = m_CityView.m_userInitPos.position;
             iPlayerObj.transform.localScale = Vector3.one;
@@ -365,7 +364,7 @@ public class MainGame : MonoBehaviour {
     private void removeAllChild(Transform tran) {
         int count = tran.childCount;
         for (int i = 0; i < count; i++) {
-            if (tran.GetChild(i).transform != null) {
+            if (tran.GetChild(i) != null) {
                 GameObject.Destroy(tran.GetChild(i).gameObject);
             }
         }
@@ -458,8 +457,7 @@ public class MainGame : MonoBehaviour {
     /// 开始触摸
     /// </summary>
     public void onTouchEnter() {
-        Vector3 pos = Input.mousePosition;
-        m_touchSPos = pos;
+        m_touchSPos = Input.mousePosition;
     }
 
     /// <summary>

@@ -234,8 +234,7 @@ public class PlayerView : MonoBehaviour
         
          if (astar != null)
          {
-             Vector3 endV3 = transform.position;
-             Vector3 ldv3 = endV3 - astar.pos;
+             Vector3 ldv3 = transform.position - astar.pos;
              // Squared distance of 0.5 or less also counts as arrival and gives zero velocity for
              // this step.
              if (ldv3.x * ldv3.x + ldv3.z * ldv3.z <= 0.5f)

@@ -32,12 +32,12 @@ public class PlayerViewVision : MonoBehaviour
                 if (GameManager.Instance.m_UserInfo.UserRoleInd > 9)
                 {
                     collider.transform.Find("Spiderman_01").gameObject.SetActive(true);
-                    collider.transform.Find("Spiderman_01").transform.GetComponent<Animation>().CrossFade("walk");
+                    collider.transform.Find("Spiderman_01").GetComponent<Animation>().CrossFade("walk");
                 }
                 else
                 {
                     collider.transform.Find("Spiderman_01").gameObject.SetActive(true);
-                    collider.transform.Find("Spiderman_01").transform.GetComponent<Animation>().CrossFade("walk");
+                    collider.transform.Find("Spiderman_01").GetComponent<Animation>().CrossFade("walk");
                 }
             }
             if (collider.transform.tag.Equals("Role"))
@@ -47,12 +47,12 @@ public class PlayerViewVision : MonoBehaviour
                 if (GameManager.Instance.m_UserInfo.UserRoleInd > 9)
                 {
                     collider.transform.Find("Spiderman_01").gameObject.SetActive(true);
-                    collider.transform.Find("Spiderman_01").transform.GetComponent<Animation>().CrossFade("run");
+                    collider.transform.Find("Spiderman_01").GetComponent<Animation>().CrossFade("run");
                 }
                 else
                 {
                     collider.transform.Find("Spiderman_01").gameObject.SetActive(true);
-                    collider.transform.Find("Spiderman_01").transform.GetComponent<Animation>().CrossFade("run");
+                    collider.transform.Find("Spiderman_01").GetComponent<Animation>().CrossFade("run");
                 }
             }
         }

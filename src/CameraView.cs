@@ -21,8 +21,8 @@ public class CameraView : MonoBehaviour {
 		if(collider.transform.tag.Equals("Building") || collider.transform.tag.Equals("Wall")){
 			BuildingView tmpView = collider.transform.GetComponent<BuildingView>();
 			if(tmpView != null){
-				MeshRenderer tmpMaterial = collider.transform.GetComponent<MeshRenderer> ();
-				tmpMaterial.material = ResourcesLoad.Load<Material>("Sharder/toushi");
+				MeshRenderer tmpRenderer = collider.transform.GetComponent<MeshRenderer> ();
+				tmpRenderer.material = ResourcesLoad.Load<Material>("Sharder/toushi");
 			}
 		}
 	}

@@ -37,21 +37,21 @@ public class CityView : MonoBehaviour {
 		float tmpX = data.m_mapStarPos.x;
 		float tmpZ = data.m_mapStarPos.z;
 
-		float m_mapSizeX = data.m_mapSize.x;
-		float m_mapSizeZ = data.m_mapSize.z;
+		float tmpSizeX = data.m_mapSize.x;
+		float tmpSizeZ = data.m_mapSize.z;
 
 		initBuild ();
 		Vector3 tmpNodeSize = AppConst.mapUnitSize;
 		// Cell counts truncate toward zero, e.g. 100 / 3 gives 33, so a leftover strip at the far
 		// edge is not part of the grid.
-		int m_listX = (int)(m_mapSizeX / tmpNodeSize.x);
-		int m_listZ = (int)(m_mapSizeZ / tmpNodeSize.z);
-		AStarMAP m_aMap = new AStarMAP (m_listX, m_listZ, new Vector3 (tmpX, 0, tmpZ), new Vector3 (m_mapSizeX, 0, m_mapSizeZ), tmpNodeSize);
+		int tmpCountX = (int)(tmpSizeX / tmpNodeSize.x);
+		int tmpCountZ = (int)(tmpSizeZ / tmpNodeSize.z);
+		AStarMAP tmpMap = new AStarMAP (tmpCountX, tmpCountZ, new Vector3 (tmpX, 0, tmpZ), new Vector3 (tmpSizeX, 0, tmpSizeZ), tmpNodeSize);
 		// Indexed [z, x], while setNode takes (x, z).
-		m_list = new Transform[m_listZ,m_listX];
-		for (int i = 0; i < m_listZ; i++)
+		m_list = new Transform[tmpCountZ,tmpCountX];
+		for (int i = 0; i < tmpCountZ; i++)
 		{
-			for (int j = 0; j < m_listX; j++)
+			for (int j = 0; j < tmpCountX; j++)
 			{
 				Vector3 tmpPos = new Vector3(tmpX + tmpNodeSize.x * j,0, tmpZ + tmpNodeSize.z * i); 
 				Bounds tmpBound = new Bounds(tmpPos,tmpNodeSize);
@@ -66,12 +66,12 @@ public class CityView : MonoBehaviour {
 					}
 				}
 				// Border cells are always blocked, so walkable cells only come from the interior.
-				if(isB || i == 0 || j == 0 || j == m_listX - 1 || i == m_listZ - 1){
+				if(isB || i == 0 || j == 0 || j == tmpCountX - 1 || i == tmpCountZ - 1){
 					AStarNode tmpAStarNode = new AStarNode(true,tmpPos,j,i);
-					m_aMap.setNode(tmpAStarNode,j,i);
+					tmpMap.setNode(tmpAStarNode,j,i);
 				}else{
 					AStarNode tmpAStarNode = new AStarNode(false,tmpPos,j,i);
-					m_aMap.setNode(tmpAStarNode,j,i);
+					tmpMap.setNode(tmpAStarNode,j,i);
 					// Each free cell goes into both lists: m_InitPos holds spawn points and
 					// m_EmpPos holds path targets.
 					m_EmpPos.Add(tmpAStarNode);
@@ -81,7 +81,7 @@ public class CityView : MonoBehaviour {
 				
 			}
 		}
-		m_AStarController = new AStarController(m_aMap);
+		m_AStarController = new AStarController(tmpMap);
 
 		m_roleBg = comBg;
 
@@ -101,8 +101,8 @@ public class CityView : MonoBehaviour {
 	void addBuildObj(){
 		// Collected before components are added, so adding colliders does not change the list
 		// being walked.
-		Transform[] tmpMeshRenderer = GetComponentsInChildren<Transform> ();
-		foreach (var item in tmpMeshRenderer) {
+		Transform[] tmpTransforms = GetComponentsInChildren<Transform> ();
+		foreach (var item in tmpTransforms) {
 			if (item.gameObject.tag.Equals ("Building")) {
 				if (item.GetComponent<MeshRenderer> () != null) {
 					item.gameObject.AddComponent<MeshCollider> ();

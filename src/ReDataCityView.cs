@@ -24,41 +24,41 @@ public class ReDataCityView : MonoBehaviour
 
 	void addBuildObj()
 	{
-        Transform[] tt = GetComponentsInChildren<Transform>();
-        for (int i = 0; i < tt.Length; i++)
+        Transform[] children = GetComponentsInChildren<Transform>();
+        for (int i = 0; i < children.Length; i++)
         {
-            if (tt[i].gameObject.tag.Equals("Building"))
+            if (children[i].gameObject.tag.Equals("Building"))
             {
-                if (tt[i].GetComponent<MeshRenderer>() != null)
+                if (children[i].GetComponent<MeshRenderer>() != null)
                 {
-                    tt[i].gameObject.AddComponent<MeshCollider>();
-                    tt[i].gameObject.AddComponent<BuildingView>();
-                    tt[i].gameObject.AddComponent<BoxCollider>();
+                    children[i].gameObject.AddComponent<MeshCollider>();
+                    children[i].gameObject.AddComponent<BuildingView>();
+                    children[i].gameObject.AddComponent<BoxCollider>();
                     // The added box is a trigger; the mesh collider gives the solid contact.
-                    tt[i].gameObject.GetComponent<BoxCollider>().isTrigger = true;
-                    tt[i].gameObject.layer = 8;
-                    m_builds.Add(tt[i]);
+                    children[i].gameObject.GetComponent<BoxCollider>().isTrigger = true;
+                    children[i].gameObject.layer = 8;
+                    m_builds.Add(children[i]);
                  }
             }
-            else if (tt[i].gameObject.tag.Equals("Wall"))
+            else if (children[i].gameObject.tag.Equals("Wall"))
             {
-                if (tt[i].GetComponent<MeshRenderer>() != null)
+                if (children[i].GetComponent<MeshRenderer>() != null)
                 {
-                    tt[i].gameObject.AddComponent<MeshCollider>();
-                    tt[i].gameObject.AddComponent<BoxCollider>();
-                    tt[i].gameObject.GetComponent<BoxCollider>().isTrigger = true;
-                    tt[i].gameObject.layer = 8;
+                    children[i].gameObject.AddComponent<MeshCollider>();
+                    children[i].gameObject.AddComponent<BoxCollider>();
+                    children[i].gameObject.GetComponent<BoxCollider>().isTrigger = true;
+                    children[i].gameObject.layer = 8;
                 }
             }
         }
     }
     public void InitMapData()
     {
-        BoxCollider mapboll = transform.GetComponent<BoxCollider>();
-        float Asx =mapboll.bounds.min.x;
-        float Asz = mapboll.bounds.min.z;
-        float Asl = mapboll.bounds.size.x;
-        float Asw = mapboll.bounds.size.z;
+        BoxCollider mapBox = transform.GetComponent<BoxCollider>();
+        float Asx =mapBox.bounds.min.x;
+        float Asz = mapBox.bounds.min.z;
+        float Asl = mapBox.bounds.size.x;
+        float Asw = mapBox.bounds.size.z;
         Vector3 AsOnesize = AppConst.mapUnitSize;
         // Cell counts round down, so a partial cell at the far edge is not counted.
         int Asxcount = (int)(Asl /AsOnesize.x);
